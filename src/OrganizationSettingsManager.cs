@@ -187,6 +187,7 @@ namespace Quarimex.Pos.Domain
             
             oldSettings.OrganizationId = newSettings.OrganizationId;
             oldSettings.Name = newSettings.Name;
+            oldSettings.CultureName = newSettings.CultureName;
             oldSettings.CurrencyIsoName = newSettings.CurrencyIsoName;
             oldSettings.MinimumDenomination = newSettings.MinimumDenomination;
             oldSettings.DecimalPartLength = newSettings.DecimalPartLength;

@@ -36,12 +36,15 @@ namespace Quarimex.Pos.Domain.Tests
             UpdateSettings(NewSettings("Cafe"));
             var firstId = TryGetSettings().Id;
 
-            UpdateSettings(NewSettings("Cafe Nord"));
+            var changed = NewSettings("Cafe Nord");
+            changed.CultureName = "de-DE";
+            UpdateSettings(changed);
 
             var rows = sessionManager.CallTransacted(s => s.Query<OrganizationSettings>().ToList());
             var row = Assert.Single(rows);
             Assert.Equal(firstId, row.Id);
             Assert.Equal("Cafe Nord", row.Name);
+            Assert.Equal("de-DE", row.CultureName);
             Assert.Equal(0.5m, row.MinimumDenomination);
         }
 
