@@ -170,21 +170,21 @@ namespace Quarimex.Pos.Domain
 
             // The equality checks prevent repeated warnings and GuestsBatchSizeUpdated calls for
             // values that are already set.
-            if (settingsParameters.GuestsBatchSize is int gbb && GuestsBatchSize != gbb) GuestsBatchSize = gbb;
+            if (settingsParameters.GuestsBatchSize is int gbs && GuestsBatchSize != gbs) GuestsBatchSize = gbs;
             if (settingsParameters.OfflineThreshold is TimeSpan ot && OfflineThreshold != ot) OfflineThreshold = ot;
             if (settingsParameters.SynchronizeTimeout is int st && SynchronizeTimeout != st) SynchronizeTimeout = st;
             if (settingsParameters.SingleGuestSynchronizeTimeout is int sgst && SingleGuestSynchronizeTimeout != sgst) SingleGuestSynchronizeTimeout = sgst;
             if (settingsParameters.GetCommandsTimeout is int gct && GetCommandsTimeout != gct) GetCommandsTimeout = gct;
-            if (settingsParameters.SynchronizeTtl is int attl && SynchronizeTtl != attl) SynchronizeTtl = attl;
+            if (settingsParameters.SynchronizeTtl is int sttl && SynchronizeTtl != sttl) SynchronizeTtl = sttl;
             if (settingsParameters.SentDataExpirationPeriod is TimeSpan sdep && SentDataExpirationPeriod != sdep) SentDataExpirationPeriod = sdep;
             if (settingsParameters.UseHttpSync is bool uhs && UseHttpSync != uhs) UseHttpSync = uhs;
             if (settingsParameters.TimeSynchronizeTimeout is int tst && TimeSynchronizeTimeout != tst) TimeSynchronizeTimeout = tst;
             if (settingsParameters.SingleGuestSynchronizeTtl is int sgsttl && SingleGuestSynchronizeTtl != sgsttl) SingleGuestSynchronizeTtl = sgsttl;
             if (settingsParameters.OfflinePeriod is TimeSpan op && OfflinePeriod != op) OfflinePeriod = op;
-            if (settingsParameters.ComboAutoPickEnabled is bool ccape && ComboAutoPickEnabled != ccape) ComboAutoPickEnabled = ccape;
+            if (settingsParameters.ComboAutoPickEnabled is bool cape && ComboAutoPickEnabled != cape) ComboAutoPickEnabled = cape;
             // Stores the value only; it does not touch PosServerState or its scheduler handler.
-            if (settingsParameters.ResyncIntervalInSeconds is int risp && ResyncIntervalInSeconds != risp) ResyncIntervalInSeconds = risp;
-            if (settingsParameters.UseOnewaySync is bool ccausp && UseOnewaySync != ccausp) UseOnewaySync = ccausp;
+            if (settingsParameters.ResyncIntervalInSeconds is int riis && ResyncIntervalInSeconds != riis) ResyncIntervalInSeconds = riis;
+            if (settingsParameters.UseOnewaySync is bool uos && UseOnewaySync != uos) UseOnewaySync = uos;
         }
         
         private int guestsBatchSize;
