@@ -42,8 +42,7 @@ namespace Quarimex.Pos.Domain
             // so later changes to newSettings by the caller reach the stored entity.
             if (oldSettings == null)
             {
-                oldSettings = newSettings;
-                Repositories.OrganizationSettings.Add(session, oldSettings);
+                Repositories.OrganizationSettings.Add(session, newSettings);
                 return;
             }
             

@@ -24,8 +24,7 @@ namespace Quarimex.Pos.Domain
                 {
                     // GetSingleton is expected to fail when no row exists; use TryGetPosSettings
                     // where settings may be missing.
-                    var settings = session.GetSingleton<PosSettings>();
-                    return settings;
+                    return session.GetSingleton<PosSettings>();
                 });
         }
 
@@ -34,8 +33,7 @@ namespace Quarimex.Pos.Domain
             return this.sessionManager.CallTransacted(
                 (ISession session) =>
                 {
-                    var settings = session.TryGetSingleton<PosSettings>();
-                    return settings;
+                    return session.TryGetSingleton<PosSettings>();
                 });
         }
     }
